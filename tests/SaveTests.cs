@@ -1,14 +1,9 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class SaveTests
+public class SaveTests : GameTest
 {
-    public SaveTests() => Environment.SetEnvironmentVariable("GAME_SAVE_DIR", Directory.CreateTempSubdirectory().FullName);
-
     [Fact]
     public void SavedPlayerLoadsBackAndMissingOrUnreadableFilesLoadAsNull()
     {
