@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,7 +13,7 @@ public static class Example
 {
     public static void Main()
     {
-        Engine.Boot(("MainMenu", MainMenu));
+        Engine.Boot(("MainMenu", MainMenu), ("Level01", Level01), ("EndMenu", EndMenu));
         Frames(1);
         Console.WriteLine(Screen());
         for (string line; !Engine.quit && (line = Console.ReadLine()) != null;)
@@ -118,6 +119,15 @@ public static class Example
         return playfab;
     }
 
+    static Collider Box(string name, Vector3 position, Vector3 size, bool isTrigger = false)
+    {
+        var box = Obj(name).AddComponent<Collider>();
+        box.transform.position = position;
+        box.size = size;
+        box.isTrigger = isTrigger;
+        return box;
+    }
+
     static void MainMenu()
     {
         var menu = Obj("MainMenuScript").AddComponent<MainMenuScript>();
@@ -144,5 +154,62 @@ public static class Example
         menu.HighscoreMenuUI = Panel("HighscoreMenu", "Highscores");
         Button(menu.HighscoreMenuUI, menu.HighscoreToMenu);
         Playfab(menu.HighscoreMenuUI);
+    }
+
+    // A straight floor along z with its edges to fall from, the obstacle behind the start.
+    static void Level01()
+    {
+        Box("Floor", new(0, -0.5f, 70), new(40, 1, 160));
+        var player = Box("Player", new(0, 0.5f, 0), new(1, 1, 1)).gameObject;
+        player.tag = "Player";
+        var rb = player.AddComponent<Rigidbody>();
+        rb.drag = 1;
+        rb.angularDrag = 20;
+        var movement = player.AddComponent<PlayerMovement>();
+        movement.rb = rb;
+        movement.forwardspeed = 1500;
+        movement.backspeed = 1000;
+        movement.rotationspeed = 50;
+        movement.jumpspeed = 100;
+        movement.heightlimit = 3;
+        movement.downspeed = 1;
+        player.AddComponent<PlayerCollision>().movement = movement;
+        Box("Obstacle", new(0, 1, -5), new(4, 2, 1)).gameObject.tag = "Moveoff";
+        var booster = Box("BoostPad", new(0, 0.5f, 15), new(4, 1, 4), true).gameObject.AddComponent<BoosterUp>();
+        booster.movement = movement;
+        booster.boosterspeed = 100;
+        Box("Checkpoint1", new(0, 5, 30), new(6, 10, 1), true).gameObject.AddComponent<CheckpointMechanism>();
+        Box("Checkpoint2", new(0, 5, 50), new(6, 10, 1), true).gameObject.AddComponent<CheckpointMechanism>();
+        Box("Finish", new(0, 5, 70), new(40, 10, 1), true).gameObject.AddComponent<FinishMechanism>();
+        Obj("Camera").AddComponent<camerafollow>().player = player.transform;
+        var camera2 = Obj("Camera2").AddComponent<Camerafollow2>();
+        camera2.player = player.transform;
+        camera2.offset = new(0, 10, -10);
+        var checkpoints = Text("Checkpoints", null);
+        checkpoints.gameObject.AddComponent<Checkpoints>().checkpointNum = checkpoints;
+        var middle = Text("MiddleText", null);
+        middle.gameObject.AddComponent<middleText>().texty = middle;
+        Obj("GameManager").AddComponent<GameManager>().completeLevelUI = Panel("CompleteLevel", "Level complete");
+        var sounds = Obj("SoundManager").AddComponent<SoundManager>();
+        foreach (var source in typeof(SoundManager).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) source.SetValue(sounds, Obj(source.Name, sounds.gameObject).AddComponent<AudioSource>());
+        Obj("Timer").AddComponent<TimerScript>();
+    }
+
+    // EndMenuScript starts before BestTimeScript, so a new record is saved before it is shown.
+    static void EndMenu()
+    {
+        var end = Obj("EndMenuScript").AddComponent<EndMenuScript>();
+        var main = end.MainMenuUI = Panel("EndMenu", "Level complete", true);
+        var endTime = Text("EndTime", main);
+        endTime.gameObject.AddComponent<EndTimeScript>().EndTime = endTime;
+        var bestTime = Text("BestTime", main);
+        bestTime.gameObject.AddComponent<BestTimeScript>().BestTime = bestTime;
+        end.HighscoreMenuUI = Panel("HighscoreMenu", "Highscores");
+        Button(end.HighscoreMenuUI, end.HighscoreToMenu);
+        var playfab = Playfab(end.HighscoreMenuUI);
+        Button(main, end.Startovanje);
+        Button(main, end.MenuToHighscore);
+        Button(main, playfab.ReloadOnlineStats);
+        Button(main, end.Izlazenje);
     }
 }

@@ -10,6 +10,8 @@ using Xunit;
 // Each test starts from a fresh save folder and runs the example as a new process would.
 public abstract class GameTest
 {
+    protected static StringWriter Output;
+
     protected GameTest() => Environment.SetEnvironmentVariable("GAME_SAVE_DIR", Directory.CreateTempSubdirectory().FullName);
 
     // Starts the program afresh (the scripts' static state as at a new start), feeds it the
@@ -19,11 +21,10 @@ public abstract class GameTest
         foreach (var t in typeof(MainMenuScript).Assembly.GetTypes().Append(typeof(PlayFabClientAPI)))
             foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsInitOnly && !f.IsLiteral))
                 f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-        var output = new StringWriter();
-        Console.SetOut(output);
+        Console.SetOut(Output = new StringWriter());
         Console.SetIn(new StringReader(string.Join("\n", commands)));
         Example.Main();
-        return output.ToString();
+        return Output.ToString();
     }
 
     protected static string LastScreen(string output) => output[output.LastIndexOf("== ")..];
