@@ -13,11 +13,11 @@ namespace PlayFab.ClientModels
 {
     public class GetPlayerCombinedInfoRequestParams { public bool GetPlayerProfile; }
     public class GetPlayerCombinedInfoResultPayload { public PlayerProfileModel PlayerProfile; }
-    public class PlayerProfileModel { public string PlayerId, DisplayName; }
+    public class PlayerProfileModel { public string DisplayName; }
     public class RegisterPlayFabUserRequest { public string Username, Email, Password; public GetPlayerCombinedInfoRequestParams InfoRequestParameters; }
-    public class RegisterPlayFabUserResult { public string PlayFabId, Username; }
+    public class RegisterPlayFabUserResult { public string Username; }
     public class LoginWithEmailAddressRequest { public string Email, Password; public GetPlayerCombinedInfoRequestParams InfoRequestParameters; }
-    public class LoginResult { public string PlayFabId; public GetPlayerCombinedInfoResultPayload InfoResultPayload; }
+    public class LoginResult { public GetPlayerCombinedInfoResultPayload InfoResultPayload; }
     public class UpdateUserTitleDisplayNameRequest { public string DisplayName; }
     public class UpdateUserTitleDisplayNameResult { public string DisplayName; }
     public class StatisticUpdate { public string StatisticName; public int Value; }
@@ -84,7 +84,7 @@ namespace PlayFab
             accounts.Add(account);
             Save(accounts);
             signedIn = account.Id;
-            resultCallback(new RegisterPlayFabUserResult { PlayFabId = account.Id, Username = account.Username });
+            resultCallback(new RegisterPlayFabUserResult { Username = account.Username });
         }
 
         public static void LoginWithEmailAddress(LoginWithEmailAddressRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -96,12 +96,8 @@ namespace PlayFab
                 return;
             }
             signedIn = account.Id;
-            var profile = new PlayerProfileModel { PlayerId = account.Id, DisplayName = account.DisplayName };
-            resultCallback(new LoginResult
-            {
-                PlayFabId = account.Id,
-                InfoResultPayload = request.InfoRequestParameters?.GetPlayerProfile == true ? new() { PlayerProfile = profile } : null,
-            });
+            var profile = new PlayerProfileModel { DisplayName = account.DisplayName };
+            resultCallback(new LoginResult { InfoResultPayload = request.InfoRequestParameters?.GetPlayerProfile == true ? new() { PlayerProfile = profile } : null });
         }
 
         public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback)
