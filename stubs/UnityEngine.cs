@@ -51,7 +51,7 @@ namespace UnityEngine
     public class Object
     {
         public string name;
-        public static T FindObjectOfType<T>() => Engine.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() => Engine.Components<T>().FirstOrDefault();
         public static GameObject Instantiate(GameObject original, Transform parent)
         {
             var copy = original.Copy();
@@ -221,7 +221,8 @@ namespace UnityEngine
         public static bool quit;
 
         public static List<GameObject> Live() => objects.Where(g => g.activeInHierarchy).ToList();
-        static List<MonoBehaviour> Behaviours() => Live().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+        internal static IEnumerable<T> Components<T>() => Live().SelectMany(g => g.components).OfType<T>();
+        static List<MonoBehaviour> Behaviours() => Components<MonoBehaviour>().Where(b => b.enabled).ToList();
 
         public static void Boot(params (string name, Action build)[] buildList)
         {
@@ -295,8 +296,8 @@ namespace UnityEngine
         static void Physics()
         {
             float dt = Time.deltaTime;
-            var colliders = Live().SelectMany(g => g.components).OfType<Collider>().ToList();
-            foreach (var rb in Live().SelectMany(g => g.components).OfType<Rigidbody>())
+            var colliders = Components<Collider>().ToList();
+            foreach (var rb in Components<Rigidbody>())
             {
                 var t = rb.transform;
                 var box = rb.gameObject.GetComponent<Collider>();
