@@ -10,6 +10,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public static bool restarting;
     public GameObject completeLevelUI;
+    bool levelCompleted;
     // Start is called before the first frame update
     void Start()
     {
@@ -29,8 +30,13 @@ public class GameManager : MonoBehaviour
     }
 
     public void CompleteLevel(){
-        completeLevelUI.SetActive(true);
-        Invoke("NextLevel", 2f);
+        // As in EndGame, the guard stops the calls made every frame after the finish from
+        // scheduling more than one NextLevel.
+        if(!levelCompleted){
+            levelCompleted = true;
+            completeLevelUI.SetActive(true);
+            Invoke("NextLevel", 2f);
+        }
     }
 
     public void NextLevel(){

@@ -15,7 +15,7 @@ public class middleText : MonoBehaviour
     void Update()
     {
         // Runs every frame, so Invoke is scheduled again on each frame while the state holds, and
-        // the EndGame guard is what stops it.
+        // the EndGame and CompleteLevel guards are what stop it.
         if(FinishMechanism.finish){
             texty.text = "FINISH!";   
             FindObjectOfType<SoundManager>().StopEngineSound();
