@@ -5,10 +5,10 @@ public class middleText : MonoBehaviour
 {
     public TextMeshProUGUI texty; 
 
-    void Help(){
+    void EndGame(){
         FindObjectOfType<GameManager>().EndGame();
     }
-    void Belp(){
+    void CompleteLevel(){
         FindObjectOfType<GameManager>().CompleteLevel();
     }
     // Update is called once per frame
@@ -19,12 +19,12 @@ public class middleText : MonoBehaviour
         if(FinishMechanism.finish){
             texty.text = "FINISH!";   
             FindObjectOfType<SoundManager>().StopEngineSound();
-            Invoke("Belp", 2f);
+            Invoke("CompleteLevel", 2f);
         }
         else if(PlayerCollision.engineOff){
             texty.text = "ENGINE OFF!";
             FindObjectOfType<SoundManager>().StopEngineSound();
-            Invoke("Help", 2f);
+            Invoke("EndGame", 2f);
         }
         else if(GameManager.restarting){
             texty.text = "RESTARTING!";
