@@ -133,14 +133,14 @@ public class PlayfabManager : MonoBehaviour
                 new StatisticUpdate{StatisticName = "BestTimeV2", Value = int.MaxValue- leaderboardTime},
                 }
             };
-            PlayFabClientAPI.UpdatePlayerStatistics(request, OnLeaderboardUpdate, OnLeaderoardError);
+            PlayFabClientAPI.UpdatePlayerStatistics(request, OnLeaderboardUpdate, OnLeaderboardError);
         }
     }
 
     void OnLeaderboardUpdate(UpdatePlayerStatisticsResult result) {
         Debug.Log("Succesfull leaderboard sent");
     }
-    void OnLeaderoardError(PlayFabError err) {
+    void OnLeaderboardError(PlayFabError err) {
         Debug.LogError("Unsuccesfull leaderboard send");
     }
     public void GetLeaderboard(){
@@ -149,7 +149,7 @@ public class PlayfabManager : MonoBehaviour
         StartPosition = 0,
         MaxResultsCount = 10,
         };
-        PlayFabClientAPI.GetLeaderboard(request, OnLeaderboardGet, OnLeaderoardGetError);
+        PlayFabClientAPI.GetLeaderboard(request, OnLeaderboardGet, OnLeaderboardGetError);
     }
     void OnLeaderboardGet(GetLeaderboardResult result) {
         // Old rows are removed first so that repeated fetches do not pile up.
@@ -167,7 +167,7 @@ public class PlayfabManager : MonoBehaviour
             texties[2].text = t.ToString(@"hh\:mm\:ss\:fff");
         }
     }
-    void OnLeaderoardGetError(PlayFabError err) {
+    void OnLeaderboardGetError(PlayFabError err) {
         Debug.LogError("Unsuccesfull leaderboard get");
     }
 
